@@ -87,7 +87,7 @@ public static class Program
     // What would be drawn: the scene, then each object, its position, its label and the colour of a ball hit.
     static string Show() => SceneManager.current + string.Concat(SceneManager.objects.Select(o =>
         $" | {o.name} ({o.transform.position.x:0.0}, {o.transform.position.y:0.0}) {o.GetComponent<TextMeshPro>()?.text?.Replace("\r\n", " ")}"
-        + (o.tag == "taken" ? (o.GetComponent<SpriteRenderer>().color.r == 1 ? "red" : "green") : "")));
+        + (o.tag == "taken" ? (o.GetComponent<SpriteRenderer>().color.r == 1 ? " red" : " green") : "")));
 
     public static void Main()
     {
