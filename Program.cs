@@ -101,12 +101,14 @@ public static class Program
             {
                 var key = Console.ReadKey(true).Key;
                 if (key == ConsoleKey.Escape) return;
-                if (key == ConsoleKey.LeftArrow || key == ConsoleKey.RightArrow) Input.horizontal = key == ConsoleKey.LeftArrow ? -1 : 1;
+                if (key == ConsoleKey.LeftArrow) Input.horizontal = -1;
+                if (key == ConsoleKey.RightArrow) Input.horizontal = 1;
                 Input.space |= key == ConsoleKey.Spacebar;
                 buttons.GetValueOrDefault((char)key)?.Invoke();
             }
             SceneManager.Frame();
-            if (frame % 15 == 0 && Show() != shown) Console.WriteLine(shown = Show());
+            string view = frame % 15 == 0 ? Show() : shown;
+            if (view != shown) Console.WriteLine(shown = view);
             while (clock.ElapsedMilliseconds < frame * 1000 / 60) Thread.Sleep(1);
         }
     }
