@@ -11,6 +11,7 @@ public class ball : MonoBehaviour
     public float yLimit;
     private AudioSource fail;
     private AudioSource correct;
+    private bool hit;
 
     private void Awake()
     {
@@ -43,6 +44,7 @@ public class ball : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (hit) gameObject.tag = "taken";
         transform.position += new Vector3(0, speed, 0);
         if(transform.position.y < yLimit)
             Destroy(gameObject);
@@ -50,17 +52,17 @@ public class ball : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        // Retagging to "taken" before the prime check means a ball reacts once, and later shots no
-        // longer score it.
+        // Retagged "taken" in the next Update, once the shot has read the tag on this contact, so
+        // later shots no longer score it.
         if (gameObject.tag == "notPrime")
         {
-            gameObject.tag = "taken";
+            hit = true;
             sr.color = new Color(1, 0, 0, 1);
             fail.Play();
         }
         if (gameObject.tag == "prime")
         {
-            gameObject.tag = "taken";
+            hit = true;
             sr.color = new Color32(0, 128, 0, 255);
             correct.Play();
         }

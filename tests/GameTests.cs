@@ -125,20 +125,21 @@ public class GameTests
     {
         for (int seen = 0; seen != 3;)
         {
+            Input.space = seen > 0;
             Load("Game");
             var ball = MonoBehaviour.Instantiate(GameObject.Find("GameController").GetComponent<gameController>().ball, new Vector3(0, 0, 0), Quaternion.identity);
             Run(1);
             bool prime = IsPrime(int.Parse(ball.GetComponent<TextMeshPro>().text));
-            seen |= prime ? 1 : 2;
             for (int shot = 0; shot < 2; shot++)
             {
-                Input.space = true;
+                Input.space = shot > 0 || seen == 0;
                 Run(40);
                 var colour = ball.GetComponent<SpriteRenderer>().color;
                 Assert.Equal((prime ? "SCORE: 1" : "SCORE: -1", prime ? 128 / 255f : 0, prime ? 0 : 1), (Text("SCORE"), colour.g, colour.r));
                 Assert.Equal(new[] { !prime, prime }, ball.components.OfType<AudioSource>().Select(s => s.played));
                 Assert.Equal(shot, All("shot").Length);
             }
+            seen |= prime ? 1 : 2;
         }
     }
 
