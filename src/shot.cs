@@ -26,7 +26,7 @@ public class shot : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        // Ball tags are changed to "taken" after the contact, so each ball scores at most once;
+        // Ball tags are changed to "taken" after the contact, so later shots don't score the ball;
         // hits on taken balls leave the shot alive.
         if (collision.gameObject.tag == "prime")
         {
