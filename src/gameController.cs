@@ -89,7 +89,7 @@ public class gameController : MonoBehaviour
         txt2.text = "TIME: " + timeSec;
         // Each second shortens the gap by 0.015s, so after 100 seconds spawnInterval is 1.5s
         // lower; small starting values can reach zero or below.
-        spawnInterval -= 15e-3f;
+        spawnInterval -= 0.015f;
 
         // Exact equality: the scene loads once, on the hundredth tick after start.
         if (timeSec == 0)
